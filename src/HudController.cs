@@ -272,6 +272,7 @@ public class HudController : MonoBehaviour
         blackScreen.SetActive(false);
         RaceManager.type = temp;
         Time.timeScale = 1;
+        CamSmoothFollow.instance.followVelocity = true;
         AudioController.Play("engine");
     }
     public void OnPause()
@@ -307,6 +308,8 @@ public class HudController : MonoBehaviour
     {
         GameData.selectedLevel++;
         PlayerPrefs.SetInt("selectedLevel", GameData.selectedLevel);
+        RaceManager.type = temp;
+        Time.timeScale = 1;
         AdManager.instance.LoadScene("GamePlay");
         AdManager.ShowAd();
         AdManager.LoadAd();

@@ -1,0 +1,8 @@
+/// <summary>
+/// State of the race.
+/// </summary>
+public enum Status
+{
+    Race,
+    Pause
+}
