@@ -4,8 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// The engine's part: loads the scene named on the command line, then runs each command read from
-// standard input and prints the scene after it.
+// The engine's part: loads a scene, then runs each command of standard input and prints the scene.
 Scenes.Register();
 SceneManager.LoadScene(args.Length > 0 ? args[0] : "GamePlay");
 Show();
@@ -14,15 +13,16 @@ while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     MonoBehaviour[] behaviours = PlayerLoop.objects.SelectMany(o => o.GetComponentsInChildren<MonoBehaviour>()).ToArray();
-    MonoBehaviour handler = words.Length == 1 ? behaviours.FirstOrDefault(b => Handler(b, words[0]) != null) : null;
-    UISlider slider = words.Length == 2 ? behaviours.OfType<UISlider>().FirstOrDefault(s => s.gameObject.name == words[0]) : null;
+    MethodInfo Handler(MonoBehaviour b) => b.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+    MonoBehaviour clicked = behaviours.FirstOrDefault(b => words.Length == 1 && Handler(b) != null);
+    UISlider slider = behaviours.OfType<UISlider>().FirstOrDefault(s => words.Length == 2 && s.gameObject.name == words[0]);
     if (words.Length == 1 && float.TryParse(words[0], out float seconds))
     {
         for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
             PlayerLoop.Frame(0.02f);
     }
-    else if (handler != null)
-        Handler(handler, words[0]).Invoke(handler, null);
+    else if (clicked != null)
+        Handler(clicked).Invoke(clicked, null);
     else if (slider != null && float.TryParse(words[1], out float value))
         slider.value = value;
     else
@@ -33,12 +33,7 @@ while ((line = Console.ReadLine()) != null)
     Show();
 }
 
-static MethodInfo Handler(MonoBehaviour behaviour, string name)
-{
-    return behaviour.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-}
-
-// One line an object: its name, "off" where hidden, its place off the origin and what its widget shows.
+// A line an object: its name, "off" where hidden, its place off the origin and what its widget shows.
 static void Show()
 {
     Console.WriteLine("--");
@@ -47,6 +42,6 @@ static void Show()
         Vector3 p = o.transform.position;
         string shows = o.GetComponent<UILabel>()?.text ?? o.GetComponent<UISprite>()?.spriteName
             ?? o.GetComponent<UIProgressBar>()?.value.ToString("0.00") ?? (o.GetComponent<UIButton>()?.isEnabled == false ? "disabled" : null);
-        Console.WriteLine(o.name + (o.activeSelf ? "" : " off") + (p.x == 0 && p.y == 0 && p.z == 0 ? "" : " " + p) + (shows == null ? "" : ": " + shows));
+        Console.WriteLine(o.name + (o.activeSelf ? "" : " off") + (p.Equals(new Vector3()) ? "" : " " + p) + (shows == null ? "" : ": " + shows));
     }
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A racer's bike: rides forward at its top speed plus a nitro bonus; the player's bike also steers.
-/// </summary>
+/// <summary>A racer's bike: rides forward at its top speed plus a nitro bonus; the player's bike also steers.</summary>
 public class Bike : MonoBehaviour
 {
     public float topSpeed = 20, speed, nitrolevel;
@@ -10,9 +8,6 @@ public class Bike : MonoBehaviour
     public GameObject mine;
     float targetNitro;
 
-    /// <summary>
-    /// Nitro rises to target, then burns back down to 0.
-    /// </summary>
     public void SetTargetNitro(float target)
     {
         targetNitro = target;
@@ -31,7 +26,8 @@ public class Bike : MonoBehaviour
             InputManager input = InputManager.Instance;
             steer = GameData.isGravity ? Input.acceleration.x : (input.buttonRightPressed ? 1 : 0) - (input.buttonLeftPressed ? 1 : 0);
         }
-        transform.position += new Vector3(steer * 5, 0, speed) * Time.deltaTime;
+        Vector3 p = transform.position;
+        transform.position = new Vector3(p.x + steer * 5 * Time.deltaTime, p.y, p.z + speed * Time.deltaTime);
     }
     public void Shoot(int type)
     {

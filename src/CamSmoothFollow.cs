@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The race camera; followVelocity is off while the game is paused.
-/// </summary>
+/// <summary>The race camera; followVelocity is off while the game is paused.</summary>
 public class CamSmoothFollow : MonoBehaviour
 {
     public static CamSmoothFollow instance;

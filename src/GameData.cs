@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The player's progress, kept in PlayerPrefs.
-/// </summary>
+/// <summary>The player's progress, kept in PlayerPrefs.</summary>
 public static class GameData
 {
     public static int selectedLevel, coin, bestScore;
@@ -41,18 +39,14 @@ public static class GameData
     {
         PlayerPrefs.SetInt("task" + id, PlayerPrefs.GetInt("task" + id) + n);
     }
-    /// <summary>
-    /// Stars won in level: -1 while it is locked and for any level past the last.
-    /// </summary>
+    // -1 for a locked level and for any level past the last.
     public static int GetStar(int level)
     {
         if (level >= LoadData.LevelList.Count)
             return -1;
         return PlayerPrefs.GetInt("star" + level, level == 0 ? 0 : -1);
     }
-    /// <summary>
-    /// Keeps the best of the saved stars and n, so SetStar(level, 0) unlocks without wiping.
-    /// </summary>
+    // Keeps the best of the saved stars and n, so SetStar(level, 0) unlocks without wiping.
     public static void SetStar(int level, int n)
     {
         PlayerPrefs.SetInt("star" + level, System.Math.Max(GetStar(level), n));

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Which on-screen steering buttons are held.
-/// </summary>
+/// <summary>Which on-screen steering buttons are held.</summary>
 public class InputManager : MonoBehaviour
 {
     public static InputManager Instance;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The store panel for one item.
-/// </summary>
+/// <summary>The store panel for one item.</summary>
 public class ItemBuyUI : MonoBehaviour
 {
     public static ItemBuyUI instance;

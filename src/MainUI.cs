@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The main menu and its coin label.
-/// </summary>
+/// <summary>The main menu and its coin label.</summary>
 public class MainUI : MonoBehaviour
 {
     public static MainUI instance;

@@ -1,9 +1,7 @@
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// Runs the race: counts the player's laps, ranks the racers and ends the race after the last lap.
-/// </summary>
+/// <summary>Runs the race: counts the player's laps, ranks the racers and ends the race after the last lap.</summary>
 public class RaceManager : MonoBehaviour
 {
     public static RaceManager instance;
@@ -37,7 +35,6 @@ public class RaceManager : MonoBehaviour
             HudController.instance.currentlaplabel.text = (lap + 1).ToString();
             return;
         }
-        CalcRank();
         StartRace = false;
         StopRace = true;
         HudController.instance.OnFinishFader();

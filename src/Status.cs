@@ -1,6 +1,4 @@
-/// <summary>
-/// State of the race.
-/// </summary>
+/// <summary>State of the race.</summary>
 public enum Status
 {
     Race,

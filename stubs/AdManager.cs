@@ -1,9 +1,7 @@
 // Stand-in for the ad service: loads the game's scenes and shows no ads.
 using UnityEngine;
 
-/// <summary>
-/// Ads between scenes.
-/// </summary>
+/// <summary>Ads between scenes.</summary>
 public class AdManager
 {
     public static AdManager instance = new AdManager();

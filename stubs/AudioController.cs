@@ -1,10 +1,7 @@
-// Stand-in for the audio toolkit's AudioController: keeps which sounds play, whether all is paused and
-// each category's volume, and makes no sound.
+// Stand-in for the audio toolkit's AudioController: keeps what plays, the pause and volumes; no sound.
 using System.Collections.Generic;
 
-/// <summary>
-/// The game's sounds.
-/// </summary>
+/// <summary>The game's sounds.</summary>
 public static class AudioController
 {
     public static HashSet<string> playing = new HashSet<string>();

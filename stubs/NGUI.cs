@@ -1,31 +1,24 @@
 // Stand-in for NGUI: the widgets and tweens that the game calls. Nothing is drawn; widgets keep what they show.
 using UnityEngine;
 
-/// <summary>
-/// A text widget.
-/// </summary>
+/// <summary>A text widget.</summary>
 public class UILabel : MonoBehaviour
 {
     public enum Overflow
     {
-        ShrinkContent,
         ClampContent
     }
     public string text;
     public Overflow overflowMethod;
 }
 
-/// <summary>
-/// A sprite widget.
-/// </summary>
+/// <summary>A sprite widget.</summary>
 public class UISprite : MonoBehaviour
 {
     public string spriteName;
 }
 
-/// <summary>
-/// A bar from 0 to 1; current is the bar whose change is being handled.
-/// </summary>
+/// <summary>A bar from 0 to 1; current is the bar whose change is being handled.</summary>
 public class UIProgressBar : MonoBehaviour
 {
     public static UIProgressBar current;
@@ -45,24 +38,18 @@ public class UIProgressBar : MonoBehaviour
     }
 }
 
-/// <summary>
-/// A bar that the player drags.
-/// </summary>
+/// <summary>A bar that the player drags.</summary>
 public class UISlider : UIProgressBar
 {
 }
 
-/// <summary>
-/// A button.
-/// </summary>
+/// <summary>A button.</summary>
 public class UIButton : MonoBehaviour
 {
     public bool isEnabled = true;
 }
 
-/// <summary>
-/// A tween: once played it runs for its duration, then calls onFinished.
-/// </summary>
+/// <summary>A tween: once played it runs for its duration, then calls onFinished.</summary>
 public class UITweener : MonoBehaviour
 {
     public float duration = 0.5f;
@@ -85,23 +72,17 @@ public class UITweener : MonoBehaviour
     }
 }
 
-/// <summary>
-/// Fades a widget.
-/// </summary>
+/// <summary>Fades a widget.</summary>
 public class TweenAlpha : UITweener
 {
 }
 
-/// <summary>
-/// Scales a widget.
-/// </summary>
+/// <summary>Scales a widget.</summary>
 public class TweenScale : UITweener
 {
 }
 
-/// <summary>
-/// Turns a widget.
-/// </summary>
+/// <summary>Turns a widget.</summary>
 public class TweenRotation : UITweener
 {
 }

@@ -1,15 +1,14 @@
-// Stand-in for the Unity engine: the members that the game calls, and the player loop that the host
-// runs a frame at a time with PlayerLoop.Frame. Nothing is drawn.
+// Stand-in for the Unity engine: the members that the game calls, and a player loop run a frame at a time.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Base of the engine's objects; a destroyed object compares equal to null.
-    /// </summary>
+    /// <summary>Base of the engine's objects; a destroyed object compares equal to null.</summary>
     public class Object
     {
         public string name;
@@ -25,9 +24,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// An object of the scene, holding components.
-    /// </summary>
+    /// <summary>An object of the scene, holding components.</summary>
     public class GameObject : Object
     {
         public Transform transform;
@@ -42,9 +39,9 @@ namespace UnityEngine
         }
         public void SetActive(bool value) => activeSelf = value;
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(System.Type type)
+        public Component AddComponent(Type type)
         {
-            Component c = (Component)System.Activator.CreateInstance(type);
+            Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
             (c as MonoBehaviour)?.Call("Awake");
@@ -56,9 +53,7 @@ namespace UnityEngine
             .Where(o => o.transform.parent == transform).SelectMany(o => o.GetComponentsInChildren<T>())).ToArray();
     }
 
-    /// <summary>
-    /// A part of a GameObject.
-    /// </summary>
+    /// <summary>A part of a GameObject.</summary>
     public class Component : Object
     {
         public GameObject gameObject;
@@ -67,9 +62,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    /// <summary>
-    /// Place, turn and parent of a GameObject.
-    /// </summary>
+    /// <summary>Place, turn and parent of a GameObject.</summary>
     public class Transform : Component
     {
         public Vector3 position;
@@ -77,27 +70,24 @@ namespace UnityEngine
         public Transform parent;
     }
 
-    /// <summary>
-    /// A script: the loop calls its Awake, Start and Update by name.
-    /// </summary>
+    /// <summary>A script: the loop calls its Awake, Start and Update by name.</summary>
     public class MonoBehaviour : Component
     {
         internal bool started;
 
-        internal void Call(string method) => GetType().GetMethod(method, System.Reflection.BindingFlags.Instance
-            | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.Invoke(this, null);
+        internal void Call(string method) => GetType().GetMethod(method, BindingFlags.Instance
+            | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
         public void StartCoroutine(IEnumerator routine) => PlayerLoop.Step(this, routine);
         public static void print(object message) => Debug.Log(message);
     }
 
-    /// <summary>
-    /// The loaded scene's objects and the frame loop.
-    /// </summary>
+    /// <summary>The loaded scene's objects and the frame loop.</summary>
     public static class PlayerLoop
     {
         public static List<GameObject> objects = new List<GameObject>();
-        // Each coroutine with its owner and the scaled time left of its wait.
-        static List<(MonoBehaviour, IEnumerator, float)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
+        // Each coroutine with its owner and the scaled time at which its wait runs out.
+        static List<(MonoBehaviour owner, IEnumerator routine, double until)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
+        static double clock;
 
         static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
         internal static void StartNew()
@@ -111,7 +101,7 @@ namespace UnityEngine
         internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.destroyed && routine.MoveNext())
-                routines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
+                routines.Add((owner, routine, clock + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
         internal static void Clear()
         {
@@ -125,21 +115,16 @@ namespace UnityEngine
             StartNew();
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.destroyed && b.gameObject.activeSelf))
                 b.Call("Update");
-            var waiting = routines;
-            routines = new List<(MonoBehaviour, IEnumerator, float)>();
-            foreach (var (owner, routine, wait) in waiting)
+            clock += Time.deltaTime;
+            foreach (var r in routines.Where(r => r.until < clock + 0.0001).ToList())
             {
-                if (wait - Time.deltaTime < 0.0001f)
-                    Step(owner, routine);
-                else
-                    routines.Add((owner, routine, wait - Time.deltaTime));
+                routines.Remove(r);
+                Step(r.owner, r.routine);
             }
         }
     }
 
-    /// <summary>
-    /// A point in space.
-    /// </summary>
+    /// <summary>A point in space.</summary>
     public struct Vector3
     {
         public float x, y, z;
@@ -150,14 +135,10 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
         public override string ToString() => string.Format("({0:0.#}, {1:0.#}, {2:0.#})", x, y, z);
     }
 
-    /// <summary>
-    /// A rotation, kept as its angles.
-    /// </summary>
+    /// <summary>A rotation, kept as its angles.</summary>
     public struct Quaternion
     {
         public Vector3 eulerAngles;
@@ -165,19 +146,15 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
     }
 
-    /// <summary>
-    /// Float maths.
-    /// </summary>
+    /// <summary>Float maths.</summary>
     public static class Mathf
     {
-        public static float Abs(float f) => System.Math.Abs(f);
-        public static float Floor(float f) => (float)System.Math.Floor(f);
-        public static float MoveTowards(float from, float to, float step) => System.Math.Abs(to - from) <= step ? to : from + System.Math.Sign(to - from) * step;
+        public static float Abs(float f) => Math.Abs(f);
+        public static float Floor(float f) => (float)Math.Floor(f);
+        public static float MoveTowards(float from, float to, float step) => Math.Abs(to - from) <= step ? to : from + Math.Sign(to - from) * step;
     }
 
-    /// <summary>
-    /// Random numbers.
-    /// </summary>
+    /// <summary>Random numbers.</summary>
     public static class Random
     {
         static System.Random random = new System.Random();
@@ -186,20 +163,16 @@ namespace UnityEngine
         public static int Range(int min, int max) => random.Next(min, max);
     }
 
-    /// <summary>
-    /// Frame time and time scale.
-    /// </summary>
+    /// <summary>Frame time and time scale.</summary>
     public static class Time
     {
         public static float deltaTime, timeScale = 1;
     }
 
-    /// <summary>
-    /// Saved settings, kept in a file in the program's folder.
-    /// </summary>
+    /// <summary>Saved settings, kept in a file in the program's folder.</summary>
     public static class PlayerPrefs
     {
-        static string file = Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.txt");
+        static string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
         static Dictionary<string, int> values = File.Exists(file)
             ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
 
@@ -216,9 +189,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A coroutine's wait, in scaled time.
-    /// </summary>
+    /// <summary>A coroutine's wait, in scaled time.</summary>
     public class WaitForSeconds
     {
         public float seconds;
@@ -226,41 +197,31 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    /// <summary>
-    /// Hides a field in the editor.
-    /// </summary>
-    public class HideInInspector : System.Attribute
+    /// <summary>Hides a field in the editor.</summary>
+    public class HideInInspector : Attribute
     {
     }
 
-    /// <summary>
-    /// The log, on standard output.
-    /// </summary>
+    /// <summary>The log, on standard output.</summary>
     public static class Debug
     {
-        public static void Log(object message) => System.Console.WriteLine(message);
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
-    /// <summary>
-    /// A text resource.
-    /// </summary>
+    /// <summary>A text resource.</summary>
     public class TextAsset
     {
         public string text;
     }
 
-    /// <summary>
-    /// Reads Resources/path.txt from the program's folder.
-    /// </summary>
+    /// <summary>Reads Resources/path.txt from the program's folder.</summary>
     public static class Resources
     {
         public static T Load<T>(string path) where T : TextAsset, new() =>
-            new T { text = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", path + ".txt")) };
+            new T { text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")) };
     }
 
-    /// <summary>
-    /// The device's tilt.
-    /// </summary>
+    /// <summary>The device's tilt.</summary>
     public static class Input
     {
         public static Vector3 acceleration;
@@ -269,12 +230,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    /// <summary>
-    /// Loads the scenes that the host registered by name.
-    /// </summary>
+    /// <summary>Loads the scenes that the host registered by name.</summary>
     public static class SceneManager
     {
-        public static Dictionary<string, System.Action> scenes = new Dictionary<string, System.Action>();
+        public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
         public static void LoadScene(string name)
         {

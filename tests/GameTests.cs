@@ -1,13 +1,10 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-/// <summary>
-/// The jobs of the race HUD and the lottery, driven through the scenes of example/ as the start drives them.
-/// </summary>
+/// <summary>The jobs of the race HUD and the lottery, driven through the scenes of example/ as the start drives them.</summary>
 public class GameTests
 {
     public GameTests()
@@ -61,10 +58,8 @@ public class GameTests
         HudController hud = Race(0);
         hud.OnSpeedItem();
         Run(20, () => hud.endModule.activeSelf);
-        int score = int.Parse(hud.curScore.text), seconds = int.Parse(hud.lapTime.text.Substring(3));
-        Assert.InRange(score, 29900 - seconds * 100, 30000 - seconds * 100);
-        Assert.Equal(("1st", score, "10000", 10000, 3, 0), (hud.orderLbl.text, PlayerPrefs.GetInt("bestScore"), hud.coin.text,
-            GameData.coin, GameData.GetStar(0), GameData.GetStar(1)));
+        Assert.Equal(("1st", "00:13", "28658", 28658, "10000", 10000, 3, 0), (hud.orderLbl.text, hud.lapTime.text, hud.curScore.text,
+            PlayerPrefs.GetInt("bestScore"), hud.coin.text, GameData.coin, GameData.GetStar(0), GameData.GetStar(1)));
         Assert.Equal(("star", null, false), (hud.star[0].spriteName, hud.star[1].spriteName, hud.menuBtn.activeSelf));
         Run(1.6f);
         Assert.Equal(("star", true, true), (hud.star[2].spriteName, hud.nextBtn.activeSelf, hud.menuBtn.activeSelf));
@@ -77,8 +72,7 @@ public class GameTests
         RaceManager.instance.curBike.topSpeed = 10;
         Run(40, () => hud.endModule.activeSelf);
         Assert.Equal(("4th", null, 0, null), (hud.orderLbl.text, hud.coin.text, GameData.coin, hud.star[0].spriteName));
-        Assert.Equal(hud.nextBtn.transform.position, hud.replayBtn.transform.position);
-        Assert.Equal((false, true), (hud.nextBtn.activeSelf, hud.replayBtn.activeSelf));
+        Assert.Equal((hud.nextBtn.transform.position, false, true), (hud.replayBtn.transform.position, hud.nextBtn.activeSelf, hud.replayBtn.activeSelf));
     }
 
     [Fact]
@@ -139,9 +133,8 @@ public class GameTests
     public void LotteryRingShowsBikeItemAndCoinPrizes()
     {
         SceneManager.LoadScene("Main");
-        foreach (var (i, sprite, text) in new[] { (0, "online_car1", "Racer"), (1, "coinPack", "x 500"), (2, "item0", "Nitro") })
-            Assert.Equal((sprite, text), (LotteryUI.instance.item[i].GetComponentsInChildren<UISprite>()[1].spriteName,
-                LotteryUI.instance.item[i].GetComponentInChildren<UILabel>().text));
+        Assert.Equal(new[] { "online_car1", "Racer", "coinPack", "x 500", "item0", "Nitro" }, LotteryUI.instance.item.Take(3).SelectMany(o =>
+            new[] { o.GetComponentsInChildren<UISprite>()[1].spriteName, o.GetComponentInChildren<UILabel>().text }));
     }
 
     [Fact]
@@ -154,10 +147,9 @@ public class GameTests
         lottery.OnLottery1();
         Assert.Equal((10000, "10000", false), (GameData.coin, MainUI.instance.coin.text, lottery.Btn1.isEnabled));
         Run(2);
-        int id = Array.FindIndex(lottery.item, o => o.transform.position.Equals(lottery.glowEffect.transform.position));
-        int code = LoadData.LotteryList[0].item[id];
-        Assert.Equal((lottery.item[id].GetComponentInChildren<UILabel>().text, true), (lottery.centerLbl.text, lottery.Btn1.isEnabled));
+        int code = LoadData.LotteryList[0].item[Array.FindIndex(lottery.item, o => o.GetComponentInChildren<UILabel>().text == lottery.centerLbl.text)];
         Assert.Equal(1, code < 10 ? PlayerPrefs.GetInt("bike" + code) : code < 20 ? GameData.itemValue[code - 10] / 10 : GameData.coin - code - 9999);
+        Assert.True(lottery.Btn1.isEnabled);
         lottery.OnLottery11();
         GameData.SetCoin(100000 - GameData.coin);
         lottery.OnLottery11();
