@@ -13,6 +13,7 @@ public class GameTests
         PlayerPrefs.DeleteAll();
         GameData.Load();
         Time.timeScale = 1;
+        RaceManager.type = Status.Race;
     }
     static HudController Race(float seconds)
     {
@@ -126,7 +127,7 @@ public class GameTests
         Assert.Equal((true, 0), (AudioController.paused, PlayerPrefs.GetInt("isSound")));
         hud.OnSoundBtn();
         PlayerLoop.objects.Find(o => o.name == "volume").GetComponent<UISlider>().value = 0.5f;
-        Assert.Equal((false, 0.5f, 0.4f), (AudioController.paused, AudioController.volume["SFX"], AudioController.volume["Music"]));
+        Assert.Equal((false, 1, 0.5f, 0.4f), (AudioController.paused, PlayerPrefs.GetInt("isSound"), AudioController.volume["SFX"], AudioController.volume["Music"]));
     }
 
     [Fact]
