@@ -213,6 +213,9 @@ public class HudController : MonoBehaviour
         {
             AudioController.Play("lose");
             FlurryManager.LogEvent("Lose");
+            nextBtn.SetActive(true);
+            replayBtn.SetActive(true);
+            menuBtn.SetActive(true);
         }
         playModule.SetActive(false);
         endModule.SetActive(true);

@@ -66,14 +66,17 @@ public class GameTests
         Assert.Equal(("star", true, true), (hud.star[2].spriteName, hud.nextBtn.activeSelf, hud.menuBtn.activeSelf));
     }
 
-    [Fact]
-    public void LastPlaceGetsNothingAndReplayTakesTheLockedNextPlace()
+    [Theory]
+    [InlineData(-1)]
+    [InlineData(0)]
+    public void LastPlaceGetsNothingAndReplayTakesTheLockedNextPlace(int next)
     {
+        GameData.SetStar(1, next);
         HudController hud = Race(0);
         RaceManager.instance.curBike.topSpeed = 10;
         Run(40, () => hud.endModule.activeSelf);
         Assert.Equal(("4th", null, 0, null), (hud.orderLbl.text, hud.coin.text, GameData.coin, hud.star[0].spriteName));
-        Assert.Equal((hud.nextBtn.transform.position, false, true), (hud.replayBtn.transform.position, hud.nextBtn.activeSelf, hud.replayBtn.activeSelf));
+        Assert.Equal((next < 0 ? hud.nextBtn.transform.position : new Vector3(), next == 0, true), (hud.replayBtn.transform.position, hud.nextBtn.activeSelf, hud.replayBtn.activeSelf));
     }
 
     [Fact]
