@@ -106,8 +106,7 @@ public class HudController : MonoBehaviour
         time += Time.deltaTime;
         // Minutes, seconds and tenths: 75.3 s shows "01:15:3"; minutes wrap back to 00 at one
         // hour.
-        string laptime = string.Format("{0:00}:{1:00}:{2:0}", Mathf.Floor((time / 60f) % 60), Mathf.Floor(time % 60), Mathf.Floor((time * 10) % 10));
-        laptimelabel.text = laptime;
+        laptimelabel.text = string.Format("{0:00}:{1:00}:{2:0}", Mathf.Floor((time / 60f) % 60), Mathf.Floor(time % 60), Mathf.Floor((time * 10) % 10));
     }
     // The click events for each button.    
     public void OnShootItem()
@@ -173,8 +172,7 @@ public class HudController : MonoBehaviour
     {
         GameData.SetTask(4, 1);
         GameData.SetTask(5, 1);
-        string laptime = string.Format("{0:00}:{1:00}", Mathf.Floor((time / 60f) % 60), Mathf.Floor(time % 60));
-        lapTime.text = laptime;
+        lapTime.text = string.Format("{0:00}:{1:00}", Mathf.Floor((time / 60f) % 60), Mathf.Floor(time % 60));
         print(RaceManager.rank);
         orderLbl.text = Language.Get("order" + RaceManager.rank);
         //score
@@ -199,10 +197,9 @@ public class HudController : MonoBehaviour
             // Only the first star is started here; OnFinishStarAnimation chains the rest.
             star[0].GetComponent<TweenScale>().PlayForward();
             AudioController.Play("star");
-            LevelData Leveldata = (LevelData)LoadData.LevelList[GameData.selectedLevel];
 
             // Indexed by place minus one, so rewardCoin needs an entry for each of places 1 to 3.
-            int coinGet = Leveldata.rewardCoin[RaceManager.rank - 1];
+            int coinGet = LoadData.LevelList[GameData.selectedLevel].rewardCoin[RaceManager.rank - 1];
             coin.text = coinGet.ToString();
             GameData.SetCoin(coinGet);
             GameData.SetStar(GameData.selectedLevel, rank);

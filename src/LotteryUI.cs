@@ -22,7 +22,7 @@ public class LotteryUI : MonoBehaviour
     void Start()
     {
         instance = this;
-        data = (LotteryData)LoadData.LotteryList[0];
+        data = LoadData.LotteryList[0];
         for (int i = 0; i < item.Length; i++)
         {
             // The second sprite under each prize is its icon, so each prize needs at least two
