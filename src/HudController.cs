@@ -51,7 +51,7 @@ public class HudController : MonoBehaviour
     {
         time = 0;
         starid = 0;
-        rank = 0;
+        stars = 0;
         ChangeSoundBtn();
         ChangeGravityBtn();
     }
@@ -98,7 +98,7 @@ public class HudController : MonoBehaviour
     int lastspeed;
     float time;
     int starid = 0;
-    int rank = 0;
+    int stars = 0;
     public void SetLapTime()
     {
         // Scaled deltaTime, so the clock stops while paused, and Update only ticks it once the
@@ -190,8 +190,8 @@ public class HudController : MonoBehaviour
         }
 
         //star
-        rank = 4 - RaceManager.rank;
-        if (rank > 0)
+        stars = 4 - RaceManager.rank;
+        if (stars > 0)
         {
             star[0].spriteName = "star";
             // Only the first star is started here; OnFinishStarAnimation chains the rest.
@@ -202,7 +202,7 @@ public class HudController : MonoBehaviour
             int coinGet = LoadData.LevelList[GameData.selectedLevel].rewardCoin[RaceManager.rank - 1];
             coin.text = coinGet.ToString();
             GameData.SetCoin(coinGet);
-            GameData.SetStar(GameData.selectedLevel, rank);
+            GameData.SetStar(GameData.selectedLevel, stars);
             GameData.SetStar(GameData.selectedLevel + 1, 0);
             FlurryManager.LogEvent("Win");
         }
@@ -234,7 +234,7 @@ public class HudController : MonoBehaviour
     public void OnFinishStarAnimation()
     {
         starid++;
-        if (starid < rank)
+        if (starid < stars)
         {
             star[starid].spriteName = "star";
             // Reset first so the tween replays from its start.
@@ -242,7 +242,7 @@ public class HudController : MonoBehaviour
             star[starid].GetComponent<TweenScale>().PlayForward();
             AudioController.Play("star");
         }
-        if (starid == rank)
+        if (starid == stars)
         {
             nextBtn.SetActive(true);
             replayBtn.SetActive(true);
@@ -256,13 +256,13 @@ public class HudController : MonoBehaviour
     /// <summary>
     /// Race state from before the pause; Resume and the scene buttons put it back.
     /// </summary>
-    Status temp = Status.Race;
+    Status typeBeforePause = Status.Race;
     void Pause()
     {
         // Time scale 0 freezes physics, the lap clock and any scaled waits until Resume.
         Time.timeScale = 0;
         CamSmoothFollow.instance.followVelocity = false;
-        temp = RaceManager.type;
+        typeBeforePause = RaceManager.type;
         RaceManager.type = Status.Pause;
         blackScreen.SetActive(true);
         AudioController.Stop("engine");
@@ -270,7 +270,7 @@ public class HudController : MonoBehaviour
     public void Resume()
     {
         blackScreen.SetActive(false);
-        RaceManager.type = temp;
+        RaceManager.type = typeBeforePause;
         Time.timeScale = 1;
         CamSmoothFollow.instance.followVelocity = true;
         AudioController.Play("engine");
@@ -288,7 +288,7 @@ public class HudController : MonoBehaviour
     public void OnMenuBtn()
     {
         GameData.isPlaying = true;
-        RaceManager.type = temp;
+        RaceManager.type = typeBeforePause;
         // Time scale and the static race state outlive the scene load, so both are restored before
         // leaving.
         Time.timeScale = 1;
@@ -298,7 +298,7 @@ public class HudController : MonoBehaviour
     }
     public void OnRePlayBtn()
     {
-        RaceManager.type = temp;
+        RaceManager.type = typeBeforePause;
         Time.timeScale = 1;
         AdManager.instance.LoadScene("GamePlay");
         AdManager.ShowAd();
@@ -308,7 +308,7 @@ public class HudController : MonoBehaviour
     {
         GameData.selectedLevel++;
         PlayerPrefs.SetInt("selectedLevel", GameData.selectedLevel);
-        RaceManager.type = temp;
+        RaceManager.type = typeBeforePause;
         Time.timeScale = 1;
         AdManager.instance.LoadScene("GamePlay");
         AdManager.ShowAd();

@@ -58,18 +58,18 @@ public class LotteryUI : MonoBehaviour
         glowEffect.transform.position = item[id].transform.position;
     }   
     public static bool isLottering;
-    IEnumerator Lottery(int cn)
+    IEnumerator Lottery(int draws)
     {        
         EnableBtns(false);
         centerItems.SetActive(true);
         isLottering = true;
-        for (int k = 0; k < cn; k++)
+        for (int k = 0; k < draws; k++)
         {         
             AudioController.Play("lotteryStart");
             resNote.SetActive(false);
             // 30 to 45 steps at 0.02 s each, so a spin lasts about 0.6 to 0.9 s.
-            int cnt = Random.Range(30, 46);
-            for (int i = 0; i < cnt; i++)
+            int steps = Random.Range(30, 46);
+            for (int i = 0; i < steps; i++)
             {
                 yield return new WaitForSeconds(0.02f);
                 id++;
